@@ -160,6 +160,7 @@ public class Level
     static GameObject Room(string name, params (int openingDirection, float x, float y)[] spawnPoints)
     {
         var room = new GameObject(name);
+        room.AddComponent<AddRoom>();
         foreach (var (openingDirection, x, y) in spawnPoints)
         {
             GameObject point = Child(room, "SpawnPoint", x, y, 0f).gameObject;

@@ -138,6 +138,22 @@ public class GameTests
     }
 
     [Fact]
+    public void BossAppearsOnceInTheLastRoomAfterWaitTime()
+    {
+        var level = new Level();
+        for (int i = 0; i < 100 && Named("PhoenixBoss(Clone)").Length == 0; i++)
+        {
+            Engine.Step();
+        }
+
+        Assert.InRange(Time.time, 0.98f, 1.04f);
+        Assert.Equal(6, level.templates.rooms.Count);
+        Near(level.templates.rooms.Last().transform.position, Named("PhoenixBoss(Clone)").Single().transform.position);
+        Engine.Run(1f);
+        Assert.Single(Named("PhoenixBoss(Clone)"));
+    }
+
+    [Fact]
     public void PhoenixShootsFireballsThenJumpsImmuneBlastsEightWaysLandsAndDies()
     {
         var level = new Level();
