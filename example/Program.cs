@@ -57,8 +57,9 @@ public static class Program
         string weapon = string.Join("+", new[] { shooting.Pistol ? "pistol" : "", shooting.Shotgun ? "shotgun" : "", shooting.Sniper ? "sniper" : "" }.Where(w => w != ""));
         GameObject boss = Engine.objects.Find(o => o.name == level.templates.boss.name + "(Clone)");
         string scene = Engine.running ? "-" : Engine.sceneAsked >= 0 ? Engine.sceneAsked.ToString() : "quit";
-        return string.Format(CultureInfo.InvariantCulture, "t={0:F2} player={1} health={2} weapon={3} rooms={4} boss={5} scene={6}",
+        return string.Format(CultureInfo.InvariantCulture, "t={0:F2} player={1} health={2} weapon={3} shots={4} rooms={5} boss={6} scene={7}",
             Time.time, (Vector2)level.player.transform.position, level.slider.value, weapon == "" ? "knife" : weapon,
+            Engine.objects.Count(o => o.name == level.circle.name + "(Clone)"),
             level.templates.rooms.Count, boss == null ? "none" : $"{boss.name} at {(Vector2)boss.transform.position} health {BossHealth(boss)}", scene);
     }
 

@@ -25,9 +25,9 @@ public class Shooting : MonoBehaviour
 
 
     /// <summary>
-    /// Lower-case start is not a Unity callback, so these defaults do not run on their own.
+    /// The shotgun is in hand until a pickup switches weapons.
     /// </summary>
-    void start()
+    void Start()
     {
         Pistol = false;
         Shotgun = true;
@@ -67,9 +67,6 @@ public class Shooting : MonoBehaviour
     }
     void Update()
     {
-        // Shotgun is set true every frame, so Fire1 always fires the shotgun, and the knife branch
-        // never runs.
-        Shotgun = true;
        if(Input.GetButtonDown("Fire1") && Pistol)
        {
             ShootPistol();

@@ -91,6 +91,35 @@ public class GameTests
         }
     }
 
+    /// <summary>
+    /// Walks the player onto the spot, then presses Fire1; gives the shots fired.
+    /// </summary>
+    static GameObject[] FireAt(Level level, float x, float y)
+    {
+        level.player.transform.position = new Vector2(x, y);
+        Engine.Step();
+        int before = Named("Circle(Clone)").Length;
+        Input.pressed.Add("Fire1");
+        Engine.Step();
+        return Named("Circle(Clone)").Skip(before).ToArray();
+    }
+
+    [Fact]
+    public void PickupsSwitchTheWeaponAndGunpowderAddsToBothForces()
+    {
+        var level = new Level();
+        Shooting shooting = level.player.GetComponent<Shooting>();
+        Assert.Equal(5, FireAt(level, 0f, 0f).Length);
+
+        GameObject pistolShot = FireAt(level, -3f, 0f).Single();
+        Near(shooting.PistolFirePoint.position, pistolShot.transform.position);
+        Near(new Vector2(0f, 20f), Velocity(pistolShot));
+        Near(new Vector2(0f, 40f), Velocity(FireAt(level, 0f, -3f).Single()));
+        Near(new Vector2(0f, 50f), Velocity(FireAt(level, 0f, -6f).Single()));
+        Assert.Equal(30f, shooting.bulletForce);
+        Assert.Equal(5, FireAt(level, -6f, 0f).Length);
+    }
+
     [Fact]
     public void EnemyShotsAndFireHurtPotionsHealRollsIgnoreHitsAndAKamakaziEndsTheGame()
     {
