@@ -13,6 +13,16 @@ public class GameTests
 {
     static GameObject[] Named(string name) => Engine.objects.Where(o => o.name == name).ToArray();
 
+    /// <summary>
+    /// A level whose room boss stays away, for tests that spawn their own enemy.
+    /// </summary>
+    static Level LevelWithoutBoss()
+    {
+        var level = new Level();
+        level.templates.waitTime = 100f;
+        return level;
+    }
+
     static Vector2 Velocity(GameObject obj) => obj.GetComponent<Rigidbody2D>().velocity;
 
     static void Near(Vector2 expected, Vector2 actual) => Assert.True(Vector2.Distance(expected, actual) < 0.05f, $"{actual} is not near {expected}");
@@ -185,8 +195,7 @@ public class GameTests
     [Fact]
     public void PhoenixShootsFireballsThenJumpsImmuneBlastsEightWaysLandsAndDies()
     {
-        var level = new Level();
-        level.templates.waitTime = 100f;
+        Level level = LevelWithoutBoss();
         GameObject phoenix = Spawn(level.phoenix, new Vector2(0f, 4f));
         PhoenixBoss boss = phoenix.GetComponent<PhoenixBoss>();
         Engine.Run(1.1f);
@@ -216,8 +225,7 @@ public class GameTests
     [Fact]
     public void FireballFliesAtWhereThePlayerWasAndIsGoneOnWallsTriggersAndThePlayer()
     {
-        var level = new Level();
-        level.templates.waitTime = 100f;
+        Level level = LevelWithoutBoss();
         GameObject prefab = level.phoenix.GetComponent<PhoenixBoss>().enemryFireBall;
         GameObject flying = Spawn(prefab, new Vector2(4f, 3f));
         Spawn(prefab, GameObject.FindGameObjectWithTag("RoomWall").transform.position);
@@ -234,8 +242,7 @@ public class GameTests
     [Fact]
     public void ShotgunEnemyChasesFacingThePlayerShootsFiveWaysEveryThreeSecondsAndTntHitsForForty()
     {
-        var level = new Level();
-        level.templates.waitTime = 100f;
+        Level level = LevelWithoutBoss();
         GameObject enemy = Spawn(level.shotgun, new Vector2(10f, 0f));
         ShotgunEnemy boss = enemy.GetComponent<ShotgunEnemy>();
         Engine.Run(2.9f);
@@ -266,8 +273,7 @@ public class GameTests
     [Fact]
     public void SnakeBossChasesFacingThePlayerAndDiesOnlyBelowItsMinimum()
     {
-        var level = new Level();
-        level.templates.waitTime = 100f;
+        Level level = LevelWithoutBoss();
         GameObject snake = Spawn(level.snake, new Vector2(8f, 0f));
         Engine.Run(1f);
 
@@ -285,8 +291,7 @@ public class GameTests
     [Fact]
     public void SnakeLeavesATrailObjectEveryStartTimeBtwSpawns()
     {
-        var level = new Level();
-        level.templates.waitTime = 100f;
+        Level level = LevelWithoutBoss();
         Spawn(level.snake, new Vector2(8f, 0f));
         Engine.Run(0.5f);
         Assert.Single(Named("SnakeTrail(Clone)"));
