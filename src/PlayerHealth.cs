@@ -89,8 +89,8 @@ public class PlayerHealth : MonoBehaviour
         
         if (other.tag == "HealthPotion")
         {
-            // A negative damage value heals; nothing here caps health at maxHealth.
-            TakeDamage(-20);
+            // A negative damage value heals, up to maxHealth.
+            TakeDamage(-Mathf.Min(20, maxHealth - currentHealth));
         }
        
     }

@@ -119,6 +119,8 @@ namespace UnityEngine
         public static float Atan2(float y, float x) => (float)System.Math.Atan2(y, x);
 
         public static float Sqrt(float f) => (float)System.Math.Sqrt(f);
+
+        public static int Min(int a, int b) => a < b ? a : b;
     }
 
     public static class Random
