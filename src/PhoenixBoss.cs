@@ -206,7 +206,7 @@ public class PhoenixBoss : MonoBehaviour
     #endregion
     public void Shoot()
     {
-        GameObject FireBallInstant1 = Instantiate(enemryFireBall, transform.position, Quaternion.identity);
+        Instantiate(enemryFireBall, transform.position, Quaternion.identity);
         currentTimeBTWShoots = maxTimeBTWShoots;
         
     }

@@ -23,7 +23,7 @@ public class SnakeEffect : MonoBehaviour
         // Leaves a trail object every startTimeBtwSpawns seconds at the current position.
         if(timeBtwSpawns <= 0)
         {
-            GameObject snakeTrail = Instantiate(snakeEffect, transform.position, Quaternion.identity);
+            Instantiate(snakeEffect, transform.position, Quaternion.identity);
             timeBtwSpawns = startTimeBtwSpawns;
         }
         else
