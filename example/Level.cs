@@ -3,8 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Lays out in code what the Unity scene would hold, with values that let each job show within
-/// seconds, and puts it into a new running scene. Rooms are 10 apart; the prefabs don't run.
+/// Lays out in code what the Unity scene would hold, with values that let each behaviour show
+/// within seconds, and puts it into a new running scene. Rooms are 10 apart; the prefabs don't run.
 /// </summary>
 public class Level
 {

@@ -7,7 +7,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job, each through the level and the frame loop.
+/// One test for each thing the game does, each through the level and the frame loop.
 /// </summary>
 public class GameTests
 {
